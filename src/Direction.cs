@@ -1,0 +1,10 @@
+/// <summary>
+/// In the order of DungeonCrawlerController's movement map, so a random index 0 to 3 is a key.
+/// </summary>
+public enum Direction
+{
+    up = 0,
+    left = 1,
+    down = 2,
+    right = 3
+};

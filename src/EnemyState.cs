@@ -1,0 +1,8 @@
+public enum EnemyState
+{
+    Idle,
+    Wander,
+    Follow,
+    Attack,
+    Die
+};

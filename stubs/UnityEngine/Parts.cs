@@ -1,0 +1,171 @@
+// Stand-in for the Unity engine: renderers, animation, physics, audio and UI parts. Art and
+// sound are blank placeholders with names.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public class SpriteRenderer : Component
+    {
+        public Sprite sprite;
+        public bool flipX;
+        public int sortingOrder;
+    }
+
+    public class Canvas : Behaviour
+    {
+    }
+
+    /// <summary>
+    /// Holds the parameters. In place of a clip's animation events, the host attaches events:
+    /// once a parameter turns on, the named message is sent to the object after a delay.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        List<(string parameter, string message, float delay)> events = new List<(string, string, float)>();
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public List<string> triggers = new List<string>();
+
+        public void AddEvent(string parameter, string message, float delay)
+        {
+            events.Add((parameter, message, delay));
+        }
+
+        public bool GetBool(string name)
+        {
+            return bools.TryGetValue(name, out bool value) && value;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            bool was = GetBool(name);
+            bools[name] = value;
+            if (value && !was)
+                Play(name);
+        }
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            Play(name);
+        }
+
+        void Play(string parameter)
+        {
+            foreach (var e in events.FindAll(e => e.parameter == parameter))
+                Engine.StartRoutine(this, Engine.After(e.delay, () => gameObject.SendMessage(e.message)));
+        }
+    }
+
+    /// <summary>
+    /// Each frame its velocity moves its object.
+    /// </summary>
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1f, 1f);
+    }
+
+    public class Collision2D
+    {
+        public GameObject gameObject;
+    }
+
+    /// <summary>
+    /// Remembers what it played.
+    /// </summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public bool isPlaying;
+        public List<AudioClip> played = new List<AudioClip>();
+
+        public void Play()
+        {
+            isPlaying = true;
+            played.Add(clip);
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            played.Add(clip);
+        }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        Dictionary<string, float> values = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            values[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return values.TryGetValue(name, out value);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+    }
+
+    public class Text : Behaviour
+    {
+        public string text;
+    }
+
+    /// <summary>
+    /// Setting the value calls onValueChanged, which the host wires to a handler.
+    /// </summary>
+    public class Slider : Behaviour
+    {
+        float current = 1f;
+        public Action<float> onValueChanged;
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                current = value;
+                onValueChanged?.Invoke(value);
+            }
+        }
+    }
+}
+
+namespace TMPro
+{
+    public class TextMeshProUGUI : UnityEngine.Behaviour
+    {
+        public string text;
+    }
+}
