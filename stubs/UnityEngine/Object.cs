@@ -21,23 +21,11 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object obj) => obj != null;
 
-        public static implicit operator bool(Object obj)
-        {
-            return obj != null;
-        }
-
-        /// <summary>
-        /// The object leaves at the end of the frame.
-        /// </summary>
-        public static void Destroy(Object obj)
-        {
-            Engine.destroyQueue.Add(obj);
-        }
+        // The object leaves at the end of the frame.
+        public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
 
         /// <summary>
         /// Clones the object with its children and components; references inside the clone point
@@ -58,10 +46,7 @@ namespace UnityEngine
             return (T)clones[original];
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Component
-        {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
-        }
+        public static T[] FindObjectsOfType<T>() where T : Component => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 
         static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> clones)
         {
@@ -125,37 +110,17 @@ namespace UnityEngine
         }
 
         public bool activeSelf { get; private set; } = true;
-
-        public bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
+        public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value) => activeSelf = value;
+        public bool CompareTag(string tag) => this.tag == tag;
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
 
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
             components.Add(component);
             return component;
-        }
-
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
         }
 
         /// <summary>
@@ -172,31 +137,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
-
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public Transform transform => gameObject.transform;
+        public string tag => gameObject.tag;
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T GetComponentInParent<T>()
         {
@@ -209,25 +155,14 @@ namespace UnityEngine
             return default;
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentsInChildren<T>().FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return transform.children.SelectMany(child => child.GetComponentsInChildren<T>()).Prepend(GetComponent<T>()).Where(c => c != null).ToArray();
-        }
+        public T[] GetComponentsInChildren<T>() => transform.children.SelectMany(child => child.GetComponentsInChildren<T>()).Prepend(GetComponent<T>()).Where(c => c != null).ToArray();
     }
 
     public class Behaviour : Component
     {
         public bool enabled = true;
 
-        public bool isActiveAndEnabled
-        {
-            get { return enabled && gameObject.activeInHierarchy; }
-        }
+        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -239,23 +174,13 @@ namespace UnityEngine
         /// Runs at once up to the first yield; then after each frame's Update, or once a
         /// WaitForSeconds has passed in scaled time.
         /// </summary>
-        public void StartCoroutine(IEnumerator routine)
-        {
-            Engine.StartRoutine(this, routine);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Engine.StartRoutine(this, Engine.After(time, () => Engine.Send(this, methodName)));
-        }
+        public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void Invoke(string methodName, float time) => Engine.StartRoutine(this, Engine.After(time, () => Engine.Send(this, methodName)));
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new()
-        {
-            return new T();
-        }
+        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     /// <summary>
@@ -286,32 +211,17 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right
-        {
-            get { return new Vector3(1f, 0f); }
-        }
+        public Vector3 right => new Vector3(1f, 0f);
     }
 
-    public class WaitForSeconds
-    {
-        internal float seconds;
+    public record WaitForSeconds(float seconds);
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
 
-    public class HeaderAttribute : Attribute
+    public class HeaderAttribute(string header) : Attribute
     {
-        public HeaderAttribute(string header)
-        {
-        }
     }
 
     public class CreateAssetMenuAttribute : Attribute

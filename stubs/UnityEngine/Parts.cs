@@ -34,15 +34,8 @@ namespace UnityEngine
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public List<string> triggers = new List<string>();
 
-        public void AddEvent(string parameter, string message, float delay)
-        {
-            events.Add((parameter, message, delay));
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
+        public void AddEvent(string parameter, string message, float delay) => events.Add((parameter, message, delay));
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         public void SetBool(string name, bool value)
         {
@@ -104,10 +97,7 @@ namespace UnityEngine
             played.Add(clip);
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-            played.Add(clip);
-        }
+        public void PlayOneShot(AudioClip clip) => played.Add(clip);
     }
 }
 
@@ -123,10 +113,7 @@ namespace UnityEngine.Audio
             return true;
         }
 
-        public bool GetFloat(string name, out float value)
-        {
-            return values.TryGetValue(name, out value);
-        }
+        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
     }
 }
 
