@@ -2,11 +2,11 @@
 // commands into input and prints what the screen would show after each.
 using System;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -18,9 +18,7 @@ public static class Program
         Console.WriteLine(Screen());
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
-        {
             Console.WriteLine(Run(line) ?? Screen());
-        }
     }
 
     public static void Start()
@@ -31,49 +29,43 @@ public static class Program
         Wait(0.1f);
     }
 
-    /// <summary>
-    /// click METHOD | slider NAME VALUE | key NAME | mouse | hold up|down|left|right SECONDS |
-    /// wait SECONDS. Gives an error text, or null once done.
-    /// </summary>
+    // Runs a command and the frames it takes; gives an error text, or null.
     public static string Run(string command)
     {
-        string[] words = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (words.FirstOrDefault())
+        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries).Append("").ToArray();
+        switch (words[0])
         {
             case "click":
                 // A button calls a public method of an active script.
-                foreach (MonoBehaviour script in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-                {
-                    MethodInfo method = script.GetType().GetMethod(words[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                    if (method != null && script.isActiveAndEnabled)
-                    {
-                        method.Invoke(script, null);
-                        return Wait(0.1f);
-                    }
-                }
-                return "no button calls " + words[1];
+                var method = Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.enabled).Select(s => (s, m: s.GetType().GetMethod(words[1]))).FirstOrDefault(c => c.m?.DeclaringType == c.s.GetType());
+                if (method.m == null)
+                    return "no button calls " + words[1];
+                method.m.Invoke(method.s, null);
+                break;
             case "slider":
-                Slider slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name.Equals(words[1], StringComparison.OrdinalIgnoreCase));
+                Slider slider = Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name.ToLower() == words[1]);
                 if (slider == null)
                     return "no slider " + words[1];
                 slider.value = float.Parse(words[2]);
-                return Wait(0.1f);
+                break;
             case "key":
                 Input.keysDown.Add(Enum.Parse<KeyCode>(words[1], true));
-                return Wait(0.1f);
+                break;
             case "mouse":
                 Input.mouseDown = true;
-                return Wait(0.1f);
+                break;
             case "hold":
                 Input.horizontal = words[1] == "right" ? 1 : words[1] == "left" ? -1 : 0;
                 Input.vertical = words[1] == "up" ? 1 : words[1] == "down" ? -1 : 0;
                 Wait(float.Parse(words[2]));
                 Input.horizontal = Input.vertical = 0;
-                return Wait(0.1f);
+                break;
             case "wait":
                 return Wait(float.Parse(words[1]));
+            default:
+                return "commands: click METHOD, slider sfx|music VALUE, key escape|space, mouse, hold up|down|left|right SECONDS, wait SECONDS, quit";
         }
-        return "commands: click METHOD, slider NAME VALUE, key NAME, mouse, hold DIRECTION SECONDS, wait SECONDS, quit";
+        return Wait(0.1f);
     }
 
     public static string Wait(float seconds)
@@ -85,34 +77,28 @@ public static class Program
 
     public static string Screen()
     {
+        Scenes.mixer.GetFloat("volumeSFX", out float sfx);
+        Scenes.mixer.GetFloat("volumeMusic", out float music);
         string screen = $"== {SceneManager.activeSceneName}, time scale {Time.timeScale}, cursor {(Cursor.visible ? "shown" : "hidden")} ({Cursor.lockState})"
             + $"\npanels: {string.Join(", ", Scenes.panels.Where(p => p.activeInHierarchy).Select(p => p.name))}"
-            + $"\nmusic: {(Scenes.music.isPlaying ? Scenes.music.clip.name : "none")}{(Scenes.music.loop ? " (loop)" : "")}; last sound: {Scenes.sfx.played.LastOrDefault()?.name}"
-            + $"\nmixer: {Volume("volumeSFX")}, {Volume("volumeMusic")}";
-        if (Application.quitRequested)
-            return screen + "\nthe game has quit";
-        if (SceneManager.activeSceneName != "BasementMain")
-            return screen;
+            + $"\nmusic: {(Scenes.music.isPlaying ? Scenes.music.clip.name : "none")}; last sound: {Scenes.sfx.played.LastOrDefault()?.name}; mixer: SFX {sfx:0.0} dB, music {music:0.0} dB";
+        if (Application.quitRequested || SceneManager.activeSceneName != "BasementMain")
+            return screen + (Application.quitRequested ? "\nthe game has quit" : "");
         Room current = CameraController.instance.currRoom;
         return screen
-            + $"\nplayer {At(Scenes.player)}, health {GameController.Health}/{GameController.MaxHealth}, hearts: {string.Join(" ", Scenes.hearts.Where(h => h.enabled).Select(h => h.sprite.name))}"
+            + $"\nplayer {At(Scenes.player.transform)}, health {GameController.Health}/{GameController.MaxHealth}, hearts: {string.Join(" ", Scenes.hearts.Where(h => h.enabled).Select(h => h.sprite.name))}"
             + $"\nstats (speed, damage, crit, luck): {GameController.instance.statsText.text.Replace("\n", " ")}"
-            + $"\n{UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>()[0].text}; camera {At(CameraController.instance.gameObject)}"
+            + $"\n{Object.FindObjectsOfType<TextMeshProUGUI>()[0].text}; camera {At(CameraController.instance)}"
             + $"\nrooms: {string.Join(" ", RoomController.instance.loadedRooms.Select(r => $"{r.name}({r.X},{r.Y})"))}; current: {(current ? $"{current.name}({current.X},{current.Y})" : "none")}"
-            + $"\nenemies: {string.Join("; ", UnityEngine.Object.FindObjectsOfType<EnemyController>().Select(e => $"{At(e.gameObject)} hp {e.hp} {e.currentState}"))}"
-            + $"\nchests: {string.Join("; ", UnityEngine.Object.FindObjectsOfType<Chest>().Select(c => $"{At(c.gameObject)} {c.GetComponentsInChildren<SpriteRenderer>().Last().sprite?.name ?? "closed"}"))}"
-            + $"\nboss: {string.Join("", UnityEngine.Object.FindObjectsOfType<SlimeBoss>().Select(b => $"{At(b.gameObject)} hp {b.hp}"))}"
-            + $"; trapdoor: {string.Join("", UnityEngine.Object.FindObjectsOfType<TransitionController>().Select(t => $"{At(t.gameObject)} {t.GetComponent<SpriteRenderer>().sprite?.name ?? "closed"}"))}";
+            + $"\nenemies: {string.Join("; ", Object.FindObjectsOfType<EnemyController>().Select(e => $"{At(e)} hp {e.hp} {e.currentState}"))}"
+            + $"\nchests: {string.Join("; ", Object.FindObjectsOfType<Chest>().Select(c => $"{At(c)} {c.GetComponentsInChildren<SpriteRenderer>()[1].sprite?.name ?? "closed"}"))}"
+            + $"\nboss: {string.Join("", Object.FindObjectsOfType<SlimeBoss>().Select(b => $"{At(b)} hp {b.hp}"))}"
+            + $"; trapdoor: {string.Join("", Object.FindObjectsOfType<TransitionController>().Select(t => $"{At(t)} {t.GetComponent<SpriteRenderer>().sprite?.name ?? "closed"}"))}";
     }
 
-    static string Volume(string name)
+    static string At(Component thing)
     {
-        return Scenes.mixer.GetFloat(name, out float value) ? $"{name} {value:0.0} dB" : $"{name} unset";
-    }
-
-    static string At(GameObject gameObject)
-    {
-        Vector3 p = gameObject.transform.position;
+        Vector3 p = thing.transform.position;
         return $"({p.x:0.0}, {p.y:0.0})";
     }
 }

@@ -1,7 +1,7 @@
-// The host's part: builds the scenes "MainMenu" and "BasementMain" from the project's classes,
-// as their scene files would, with placeholder art and sound, and sets the serialized fields as
-// the inspector would.
+// The host's part: builds the scenes "MainMenu" and "BasementMain" from the project's classes as
+// their scene files would, with placeholder art and sound, and sets fields as the inspector would.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     public static readonly AudioMixer mixer = new AudioMixer { name = "Mixer" };
-    public static List<GameObject> panels = new List<GameObject>();
+    public static List<GameObject> panels = new();
     public static AudioSource music;
     public static AudioSource sfx;
     public static GameObject player;
@@ -28,8 +28,7 @@ public static class Scenes
     static void BuildMainMenu()
     {
         panels.Clear();
-        AudioManager audio = Add<AudioManager>(Audio(), ("backgroundMenu", Clip("menu theme")), ("click", Clip("click")));
-        Set(audio, ("musicSource", music), ("SFXSource", sfx));
+        Add<AudioManager>(Audio(), ("musicSource", music), ("SFXSource", sfx), ("backgroundMenu", Clip("menu theme")), ("click", Clip("click")));
         GameObject canvas = Make("Canvas");
         Add<MainMenu>(canvas, ("main", Panel("Main", canvas)), ("settings", Settings(canvas)));
     }
@@ -37,8 +36,7 @@ public static class Scenes
     static void BuildBasement()
     {
         panels.Clear();
-        BasementAudioManager audio = Add<BasementAudioManager>(Audio(), ("backgroundGame", Clip("basement theme")), ("slash", Clip("slash")), ("dash", Clip("dash")));
-        Set(audio, ("musicSource", music), ("SFXSource", sfx));
+        Add<BasementAudioManager>(Audio(), ("musicSource", music), ("SFXSource", sfx), ("backgroundGame", Clip("basement theme")), ("slash", Clip("slash")), ("dash", Clip("dash")));
 
         player = Make("Player", null, 0, 0, "Player");
         Events(player, ("Death", "EndGame", 1f));
@@ -76,10 +74,7 @@ public static class Scenes
         GameObject chest = Make("Chest");
         chest.AddComponent<SpriteRenderer>();
         Box(chest, 1f, 1f, false);
-        Sprite[] loot = new Sprite[10];
-        for (int i = 0; i < loot.Length; i++)
-            loot[i] = Art("item " + i);
-        Add<Chest>(chest, ("chestOpenedSprite", Art("opened chest")), ("spriteRenderer", chest.GetComponent<SpriteRenderer>()), ("itemSprite", Make("Item", chest).AddComponent<SpriteRenderer>()), ("itemSprites", loot));
+        Add<Chest>(chest, ("chestOpenedSprite", Art("opened chest")), ("spriteRenderer", chest.GetComponent<SpriteRenderer>()), ("itemSprite", Make("Item", chest).AddComponent<SpriteRenderer>()), ("itemSprites", Enumerable.Range(0, 10).Select(i => Art("item " + i)).ToArray()));
 
         GameObject start = Room("Start");
         Add<Collision>(Box(Make("Hazard", start, 4, 3), 1f, 1f, true).gameObject);
@@ -102,16 +97,12 @@ public static class Scenes
 
         GameObject dungeon = Make("Dungeon");
         Add<RoomController>(dungeon, ("roomPrefabs", new[] { start, empty, end }));
-        DungeonGenerationData data = ScriptableObject.CreateInstance<DungeonGenerationData>();
-        Set(data, ("numberOfCrawlers", 2), ("iterationMin", 3), ("iterationMax", 6));
-        Add<DungeonGenerator>(dungeon, ("dungeonGenerationData", data));
+        Add<DungeonGenerator>(dungeon, ("dungeonGenerationData", Set(ScriptableObject.CreateInstance<DungeonGenerationData>(), ("numberOfCrawlers", 2), ("iterationMin", 3), ("iterationMax", 6))));
         foreach (GameObject prefab in new[] { enemy, chest, start, empty, end })
             Engine.Prefab(prefab);
     }
 
-    /// <summary>
-    /// A 20 by 12 room with its trigger, grid and a door on each side.
-    /// </summary>
+    // A 20 by 12 room with its trigger, grid and a door on each side.
     static GameObject Room(string name)
     {
         GameObject room = Make(name);
@@ -130,9 +121,7 @@ public static class Scenes
 
     static RoomSpawner.RandomSpawner Spawner(string name, GameObject item, int min, int max)
     {
-        SpawnerData data = ScriptableObject.CreateInstance<SpawnerData>();
-        Set(data, ("itemToSpawn", item), ("minSpawn", min), ("maxSpawn", max));
-        return new RoomSpawner.RandomSpawner { name = name, spawnerData = data };
+        return new RoomSpawner.RandomSpawner { name = name, spawnerData = Set(ScriptableObject.CreateInstance<SpawnerData>(), ("itemToSpawn", item), ("minSpawn", min), ("maxSpawn", max)) };
     }
 
     static GameObject Settings(GameObject parent)
@@ -188,24 +177,16 @@ public static class Scenes
 
     static T Add<T>(GameObject gameObject, params (string field, object value)[] fields) where T : Component, new()
     {
-        T component = gameObject.AddComponent<T>();
-        Set(component, fields);
-        return component;
+        return Set(gameObject.AddComponent<T>(), fields);
     }
 
-    static void Set(object target, params (string field, object value)[] fields)
+    static T Set<T>(T target, params (string field, object value)[] fields)
     {
         foreach (var (field, value) in fields)
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        return target;
     }
 
-    static Sprite Art(string name)
-    {
-        return new Sprite { name = name };
-    }
-
-    static AudioClip Clip(string name)
-    {
-        return new AudioClip { name = name };
-    }
+    static Sprite Art(string name) => new Sprite { name = name };
+    static AudioClip Clip(string name) => new AudioClip { name = name };
 }

@@ -11,15 +11,13 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal static List<GameObject> objects = new List<GameObject>();
-        internal static List<Object> destroyQueue = new List<Object>();
-        static List<(Component owner, IEnumerator steps, float resumeAt)> routines = new List<(Component, IEnumerator, float)>();
-        static List<(Collider2D, Collider2D)> contacts = new List<(Collider2D, Collider2D)>();
+        internal static List<GameObject> objects = new();
+        internal static List<Object> destroyQueue = new();
+        static List<(Component owner, IEnumerator steps, float resumeAt)> routines = new();
+        static List<(Collider2D, Collider2D)> contacts = new();
 
-        /// <summary>
-        /// One frame: Start, Update, coroutines, bodies, overlap messages, then the destroyed
-        /// objects leave and a requested scene loads.
-        /// </summary>
+        // One frame: Start, Update, coroutines, bodies, overlap messages; then the destroyed
+        // objects leave and a requested scene loads.
         public static void Frame(float seconds)
         {
             Time.unscaledDeltaTime = seconds;
@@ -38,11 +36,9 @@ namespace UnityEngine
                 if (script.isActiveAndEnabled)
                     Send(script, "Update");
             }
-            var due = routines.FindAll(r => r.resumeAt <= Time.time);
-            routines.RemoveAll(r => r.resumeAt <= Time.time);
-            foreach (var routine in due)
+            foreach (var routine in routines.ToArray())
             {
-                if (routine.owner != null && routine.owner.gameObject.activeInHierarchy)
+                if (routine.resumeAt <= Time.time && routines.Remove(routine) && routine.owner != null && routine.owner.gameObject.activeInHierarchy)
                     StartRoutine(routine.owner, routine.steps);
             }
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
@@ -60,9 +56,7 @@ namespace UnityEngine
                 LoadScene();
         }
 
-        /// <summary>
-        /// Takes a prefab out of the scene: it is only cloned, never run.
-        /// </summary>
+        // Takes a prefab out of the scene: it is only cloned, never run.
         public static GameObject Prefab(GameObject gameObject)
         {
             objects.Remove(gameObject);
@@ -111,14 +105,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Axis-aligned boxes: each pair that begins to overlap sends OnTriggerEnter2D to both
-        /// objects if either is a trigger, else OnCollisionEnter2D.
-        /// </summary>
+        // Axis-aligned boxes: a pair that begins to overlap sends both objects OnTriggerEnter2D
+        // if either is a trigger, else OnCollisionEnter2D.
         static void Overlaps()
         {
             Collider2D[] boxes = Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled).ToArray();
-            var now = new List<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> now = new();
             foreach (BoxCollider2D a in boxes)
             {
                 foreach (BoxCollider2D b in boxes)
@@ -165,19 +157,12 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>
-        /// The host registers a builder for each scene name.
-        /// </summary>
-        public static Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
+        // The host registers a builder for each scene name.
+        public static Dictionary<string, Action> sceneBuilders = new();
         public static string activeSceneName { get; internal set; }
         internal static string requested;
 
-        /// <summary>
-        /// The old scene's objects are destroyed and the new one is built at the end of the frame.
-        /// </summary>
-        public static void LoadSceneAsync(string sceneName)
-        {
-            requested = sceneName;
-        }
+        // The old scene's objects are destroyed and the new one is built at the end of the frame.
+        public static void LoadSceneAsync(string sceneName) => requested = sceneName;
     }
 }

@@ -27,14 +27,12 @@ namespace UnityEngine
         // The object leaves at the end of the frame.
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
 
-        /// <summary>
-        /// Clones the object with its children and components; references inside the clone point
-        /// at the clone's own parts. Awake runs at once.
-        /// </summary>
+        // Clones the object with its children and components; references inside the clone point
+        // at the clone's own parts. Awake runs at once.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
-            Dictionary<Object, Object> clones = new Dictionary<Object, Object>();
+            Dictionary<Object, Object> clones = new();
             GameObject copy = Copy(source, parent, clones);
             copy.transform.position = position;
             foreach (Object clone in clones.Values)
@@ -100,7 +98,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public Transform transform;
-        internal List<Component> components = new List<Component>();
+        internal List<Component> components = new();
 
         public GameObject(string name = "GameObject")
         {
@@ -123,9 +121,7 @@ namespace UnityEngine
             return component;
         }
 
-        /// <summary>
-        /// Calls the named method, private or public, of each script on this object.
-        /// </summary>
+        // Calls the named method, private or public, of each script on this object.
         public void SendMessage(string methodName, object value = null)
         {
             foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToArray())
@@ -170,10 +166,8 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
 
-        /// <summary>
-        /// Runs at once up to the first yield; then after each frame's Update, or once a
-        /// WaitForSeconds has passed in scaled time.
-        /// </summary>
+        // Runs at once up to the first yield, then after Update once its WaitForSeconds has
+        // passed in scaled time.
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public void Invoke(string methodName, float time) => Engine.StartRoutine(this, Engine.After(time, () => Engine.Send(this, methodName)));
     }
@@ -183,14 +177,12 @@ namespace UnityEngine
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
-    /// <summary>
-    /// Position only: the scripts neither rotate nor scale.
-    /// </summary>
+    // Position only: the scripts neither rotate nor scale.
     public class Transform : Component
     {
         public Vector3 localPosition;
         Transform parentTransform;
-        internal List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new();
 
         public Vector3 position
         {

@@ -24,15 +24,13 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>
-    /// Holds the parameters. In place of a clip's animation events, the host attaches events:
-    /// once a parameter turns on, the named message is sent to the object after a delay.
-    /// </summary>
+    // Holds the parameters. In place of a clip's animation events, the host attaches events:
+    // once a parameter turns on, the named message is sent to the object after a delay.
     public class Animator : Behaviour
     {
-        List<(string parameter, string message, float delay)> events = new List<(string, string, float)>();
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public List<string> triggers = new List<string>();
+        List<(string parameter, string message, float delay)> events = new();
+        Dictionary<string, bool> bools = new();
+        public List<string> triggers = new();
 
         public void AddEvent(string parameter, string message, float delay) => events.Add((parameter, message, delay));
         public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
@@ -58,9 +56,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Each frame its velocity moves its object.
-    /// </summary>
+    // Each frame its velocity moves its object.
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -81,15 +77,13 @@ namespace UnityEngine
         public GameObject gameObject;
     }
 
-    /// <summary>
-    /// Remembers what it played.
-    /// </summary>
+    // Remembers what it played.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
         public bool isPlaying;
-        public List<AudioClip> played = new List<AudioClip>();
+        public List<AudioClip> played = new();
 
         public void Play()
         {
@@ -105,7 +99,7 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        Dictionary<string, float> values = new Dictionary<string, float>();
+        Dictionary<string, float> values = new();
 
         public bool SetFloat(string name, float value)
         {
@@ -129,9 +123,7 @@ namespace UnityEngine.UI
         public string text;
     }
 
-    /// <summary>
-    /// Setting the value calls onValueChanged, which the host wires to a handler.
-    /// </summary>
+    // Setting the value calls onValueChanged, which the host wires to a handler.
     public class Slider : Behaviour
     {
         float current = 1f;

@@ -96,12 +96,10 @@ namespace UnityEngine
         Space = 32
     }
 
-    /// <summary>
-    /// Fed by the host: the keys and the mouse button pressed for one frame, and the held axes.
-    /// </summary>
+    // Fed by the host: the keys and the mouse button pressed for one frame, and the held axes.
     public static class Input
     {
-        public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        public static HashSet<KeyCode> keysDown = new();
         public static bool mouseDown;
         public static float horizontal, vertical;
 
