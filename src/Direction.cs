@@ -3,8 +3,8 @@
 /// </summary>
 public enum Direction
 {
-    up = 0,
-    left = 1,
-    down = 2,
-    right = 3
+    up,
+    left,
+    down,
+    right
 };

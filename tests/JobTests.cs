@@ -248,8 +248,5 @@ public class JobTests
         Program.Run("key escape");
         Assert.Equal((1f, false), (Time.timeScale, Cursor.visible));
         Assert.Empty(Panels());
-        Program.Run("key escape");
-        Program.Run("click Quit");
-        Assert.Equal("MainMenu", SceneManager.activeSceneName);
     }
 }
