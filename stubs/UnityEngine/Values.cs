@@ -111,7 +111,6 @@ namespace UnityEngine
     public enum CursorLockMode
     {
         None,
-        Locked,
         Confined
     }
 
