@@ -70,9 +70,9 @@ public class EnemyController : MonoBehaviour
                 _spriteRenderer.flipX = false;
             }
 
-            // Attack overrides Follow when close. During a swing the state drops back to Follow,
+            // Attack overrides Follow when close, but not Die. During a swing the state drops back to Follow,
             // which stands still until isAttacking clears.
-            if (Vector3.Distance(transform.position, _player.transform.position) <= attackRange && !isAttacking)
+            if (Vector3.Distance(transform.position, _player.transform.position) <= attackRange && !isAttacking && currentState != EnemyState.Die)
             {
                 currentState = EnemyState.Attack;
             }
@@ -116,7 +116,7 @@ public class EnemyController : MonoBehaviour
     {
         if (!chooseDir)
             StartCoroutine(ChooseDirection());
-        transform.position += transform.right * speed * Time.deltaTime; // move
+        transform.position += Quaternion.Euler(randomDir) * transform.right * speed * Time.deltaTime; // move
 
         if (IsPlayerInRange(range)) currentState = EnemyState.Follow; // follow
     }

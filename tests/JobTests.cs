@@ -107,6 +107,11 @@ public class JobTests
         Assert.All(Object.FindObjectsOfType<EnemyController>(), e => Assert.Equal(e.GetComponentInParent<Room>() == room, e.currentState != EnemyState.Idle));
         Program.Wait(3f);
         Assert.Equal(new Vector3(room.transform.position.x, room.transform.position.y, -10), CameraController.instance.transform.position);
+        Transform wanderer = room.GetComponentInChildren<EnemyController>().transform;
+        Program.Wait(2.1f);
+        Vector3 from = wanderer.position;
+        Program.Wait(0.1f);
+        Assert.NotEqual(from.y, wanderer.position.y);
         Assert.Equal(new Vector3(room.X * 0.32f, 5, room.Y * 0.32f), Object.FindObjectsOfType<MinimapCamera>()[0].transform.position);
     }
 
@@ -143,11 +148,13 @@ public class JobTests
         GameController.Luck = 100;
         Program.Run("mouse");
         Assert.Equal(3f - 1.5f, enemy.hp);
-        Program.Wait(0.3f);
+        Program.Wait(0.2f);
         Program.Run("mouse");
         Assert.Equal(EnemyState.Die, enemy.currentState);
         Assert.False(enemy.GetComponent<Collider2D>().enabled);
-        Program.Wait(0.5f);
+        Program.Wait(0.1f);
+        Assert.Equal(EnemyState.Die, enemy.currentState);
+        Program.Wait(0.4f);
         Assert.True(enemy == null);
     }
 

@@ -38,7 +38,7 @@ namespace UnityEngine
             }
             foreach (var routine in routines.ToArray())
             {
-                if (routine.resumeAt <= Time.time && routines.Remove(routine) && routine.owner != null && routine.owner.gameObject.activeInHierarchy)
+                if (routine.resumeAt <= Time.time + 0.001f && routines.Remove(routine) && routine.owner != null && routine.owner.gameObject.activeInHierarchy)
                     StartRoutine(routine.owner, routine.steps);
             }
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())

@@ -58,9 +58,16 @@ namespace UnityEngine
         public static Vector2Int operator +(Vector2Int a, Vector2Int b) => new Vector2Int(a.x + b.x, a.y + b.y);
     }
 
+    // A turn about z alone, all that a 2D game uses.
     public struct Quaternion
     {
+        float z;
+
         public static Quaternion identity => new Quaternion();
+        public static Quaternion Euler(Vector3 euler) => new Quaternion { z = euler.z * (float)Math.PI / 180f };
+
+        public static Vector3 operator *(Quaternion q, Vector3 v) =>
+            new Vector3(v.x * (float)Math.Cos(q.z) - v.y * (float)Math.Sin(q.z), v.x * (float)Math.Sin(q.z) + v.y * (float)Math.Cos(q.z), v.z);
     }
 
     public static class Mathf
