@@ -36,6 +36,7 @@ namespace UnityEngine
                 if (script.isActiveAndEnabled)
                     Send(script, "Update");
             }
+            // Due within a millisecond: float sums of frame times drift.
             foreach (var routine in routines.ToArray())
             {
                 if (routine.resumeAt <= Time.time + 0.001f && routines.Remove(routine) && routine.owner != null && routine.owner.gameObject.activeInHierarchy)
