@@ -20,7 +20,6 @@ public class MainMenu : MonoBehaviour
         // Needs an object tagged Audio with an AudioManager in this scene. Every button below
         // plays its click through it.
         audioManager = GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioManager>();
-        audioManager = GameObject.FindGameObjectWithTag("Audio").GetComponent<AudioManager>();
     }
 
     public void PlayGame()

@@ -31,7 +31,7 @@ public class RoomSpawner : MonoBehaviour
         for (int i = 0; i < noOfEnemies; i++)
         {
             int index = Random.Range(0, tiles.availablePoints.Count);
-            GameObject newObject = Instantiate(data.spawnerData.itemToSpawn, tiles.availablePoints[index], Quaternion.identity, transform);
+            Instantiate(data.spawnerData.itemToSpawn, tiles.availablePoints[index], Quaternion.identity, transform);
             tiles.availablePoints.RemoveAt(index);
         }
     }
