@@ -40,8 +40,8 @@ public class TransitionController : MonoBehaviour
         //if not null, get the startRoom from RoomController and tell it the player has entered this room (to make it respawn)
         if(RoomController.instance != null)
         {
-            Room startRoom = RoomController.instance.GetComponent<RoomController>().startRoom;
-            RoomController.instance.GetComponent<RoomController>().OnPlayerEnterRoom(startRoom);
+            Room startRoom = RoomController.instance.startRoom;
+            RoomController.instance.OnPlayerEnterRoom(startRoom);
         }
     }
 }
