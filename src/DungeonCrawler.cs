@@ -13,7 +13,7 @@ public class DungeonCrawler : MonoBehaviour
     public Vector2Int Move(Dictionary<Direction, Vector2Int> directionMovementMap){
         // The random index is cast to Direction, so Direction values 0 to Count-1 must all be keys
         // of the map.
-        Direction toMove = (Direction)UnityEngine.Random.Range(0, directionMovementMap.Count);
+        Direction toMove = (Direction)Random.Range(0, directionMovementMap.Count);
         Position += directionMovementMap[toMove];
 
         return Position;

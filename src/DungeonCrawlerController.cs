@@ -19,7 +19,7 @@ public class DungeonCrawlerController : MonoBehaviour
 
     
     public static List<Vector2Int> GenerateDungeon(DungeonGenerationData dungeonData){
-        positionsVisited.Add(new Vector2Int(0,0));
+        positionsVisited.Add(Vector2Int.zero);
         List<DungeonCrawler> crawlers = new List<DungeonCrawler>();
 
         // Every crawler starts at the origin.
