@@ -38,16 +38,15 @@ public class Health : MonoBehaviour
             else
                 hearts[i].enabled = false;
 
-            // tmp is the number of quarters heart i is missing. With health 6, heart 0 gets -2
-            // (full) and heart 1 gets 2 (half).
-            int tmp = (i + 1) * 4 - health;
+            // With health 6, heart 0 misses -2 quarters (full) and heart 1 misses 2 (half).
+            int missingQuarters = (i + 1) * 4 - health;
 
-            if (tmp <= 0)
+            if (missingQuarters <= 0)
             {
                 hearts[i].sprite = fullHeart;
                 continue;
             }
-            switch (tmp)
+            switch (missingQuarters)
             {
                 case 1:
                     hearts[i].sprite = heart3;
