@@ -70,8 +70,8 @@ public class EnemyController : MonoBehaviour
                 _spriteRenderer.flipX = false;
             }
 
-            // Attack overrides Follow when close, but not Die. During a swing the state drops back to Follow,
-            // which stands still until isAttacking clears.
+            // Attack overrides Follow when close, but not Die. During a swing the state drops back to
+            // Follow, which stands still until isAttacking clears.
             if (Vector3.Distance(transform.position, _player.transform.position) <= attackRange && !isAttacking && currentState != EnemyState.Die)
             {
                 currentState = EnemyState.Attack;
